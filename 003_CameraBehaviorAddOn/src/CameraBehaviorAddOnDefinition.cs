@@ -60,6 +60,14 @@ namespace CameraBehaviorAddOn
         private List<SidePanelPlugin> _sidePanelPlugins = new List<SidePanelPlugin>();
 
         /// <summary>
+        /// The item node and background plug-in are built with the definition, so the host finds
+        /// them whether or not Init has run.
+        /// </summary>
+        public override List<ItemNode> ItemNodes { get; } = new List<ItemNode> { new ItemNode(CameraBehaviorAddOnKind, "CameraBehaviorAddOn", new Admin.CameraBehaviorAddOnItemManager(CameraBehaviorAddOnKind)) };
+
+        public override List<VideoOS.Platform.Background.BackgroundPlugin> BackgroundPlugins { get; } = new List<VideoOS.Platform.Background.BackgroundPlugin> { new Background.CameraBehaviorAddOnBackgroundPlugin() };
+
+        /// <summary>
         /// static Constructor is being called at startup
         /// </summary>
         static CameraBehaviorAddOnDefinition()

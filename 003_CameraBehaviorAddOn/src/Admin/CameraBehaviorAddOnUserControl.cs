@@ -76,6 +76,7 @@ namespace CameraBehaviorAddOn.Admin
             InitializeComponent();
 
             Load += CameraBehaviorAddOnUserControl_Load;
+            treeViewCamera.BeforeExpand += TreeViewCamera_BeforeExpand;
 
             // Connect this control with the Image list container.
             m_imageList = new System.Windows.Forms.ImageList();

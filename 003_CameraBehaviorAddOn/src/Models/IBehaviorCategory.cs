@@ -25,5 +25,6 @@ namespace CameraBehaviorAddOn.Models
         MetadataShareOff,
         TemperatureOverlayOn,
         TemperatureOverlayOff,
+        WiperOff,
     }
 }
