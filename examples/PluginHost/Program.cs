@@ -2,7 +2,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using AISearchWiseDetector.SearchAgent;
+using CameraBehaviorAddOn;
+using CameraBehaviorAddOn.Client;
 using CommonLibrary;
 using VideoOS.Platform;
 using VideoOS.Platform.Search;
@@ -15,13 +19,17 @@ namespace PluginHost
         {
             if (args.Length < 2)
             {
-                Console.WriteLine("usage: PluginHost.exe search SITEFILE FROM TO CAMERA... [--area CAMERA=BASE64]");
+                Console.WriteLine("usage: PluginHost.exe search SITEFILE FROM TO CAMERA... [--area CAMERA=BASE64]\n" +
+                                  "       PluginHost.exe panel SITEFILE CAMERA [TITLE:BUTTON...]\n" +
+                                  "       PluginHost.exe admin SITEFILE");
                 return 2;
             }
             EnvironmentManager.Instance.LoadSite(args[1]);
             switch (args[0])
             {
                 case "search": return Search(args.Skip(2).ToList());
+                case "panel": return Panel(args[2], args.Skip(3).ToList());
+                case "admin": return Admin();
                 default: Console.WriteLine("unknown mode " + args[0]); return 2;
             }
         }
@@ -53,6 +61,105 @@ namespace PluginHost
             }
             agent.Close();
             return 0;
+        }
+
+        /// <summary>
+        /// What the Smart Client does once the add-on is loaded: the repository finds the cameras,
+        /// the side panel lists the named camera's behaviours, and each named button is pressed.
+        /// </summary>
+        private static int Panel(string cameraName, List<string> buttons)
+        {
+            // The side panel plug-in's Init, which cannot load without WPF, sets the language so.
+            Language.GetInstance().InitLanguage();
+            Language.GetInstance().SetLanguage(Thread.CurrentThread.CurrentUICulture);
+
+            var repository = CameraBehaviorRepoService.GetInstance();
+            var changed = new ManualResetEventSlim();
+            repository.ManagedDeviceChanged += info => changed.Set();
+            repository.Init();
+            if (!changed.Wait(TimeSpan.FromSeconds(30)))
+                Console.WriteLine("no camera of the maker answered");
+
+            var camera = Configuration.Instance.GetItemsByKind(Kind.Camera).SelectMany(s => s.GetChildren()).First(c => c.Name == cameraName);
+            var viewModel = new CameraBehaviorAddOnSidePanelWpfUserControlViewModel();
+            viewModel.SetSpecialBehaviorList(camera);
+            foreach (var group in viewModel.CategorizedSpecialBehaviors)
+                Console.WriteLine($"{group.Title}: {string.Join(" | ", group.ActionList.Select(a => a.Name))}");
+
+            var pending = new PendingOperations();
+            SynchronizationContext.SetSynchronizationContext(pending);
+            foreach (var button in buttons.Select(b => b.Split(':')))
+            {
+                var action = viewModel.CategorizedSpecialBehaviors.Where(g => g.Title == button[0]).SelectMany(g => g.ActionList).First(a => a.Name == button[1]);
+                Console.WriteLine($"press {button[0]}: {button[1]}");
+                viewModel.RequestBehaviorCommand.Execute(action);
+                pending.Wait();
+            }
+            repository.Close();
+            return 0;
+        }
+
+        /// <summary>
+        /// What the Management Client does: add an item with the typed name, then show its detail
+        /// control with Save, Reload and Delete.
+        /// </summary>
+        private static int Admin()
+        {
+            EnvironmentManager.Instance.EnvironmentType = EnvironmentType.Administration;
+            var definition = new CameraBehaviorAddOnDefinition();
+            var manager = definition.ItemNodes[0].ItemManager;
+            var background = definition.BackgroundPlugins[0];
+            manager.Init();
+            background.Init();
+
+            var fqid = new FQID { ServerId = EnvironmentManager.Instance.MasterSite.ServerId, ObjectId = Guid.NewGuid(), Kind = definition.ItemNodes[0].Kind };
+            var addControl = manager.GenerateAddUserControl(null, fqid);
+            var addForm = new Form { Text = "Add " + definition.ItemNodes[0].Name, Width = 360, Height = 120 };
+            var ok = new Button { Text = "OK", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
+            addControl.Dock = DockStyle.Fill;
+            addForm.Controls.Add(addControl);
+            addForm.Controls.Add(ok);
+            addForm.AcceptButton = ok;
+            if (addForm.ShowDialog() != DialogResult.OK || !manager.ValidateAddUserControl(addControl))
+                return 1;
+            var item = manager.CreateItem(null, fqid, addControl);
+
+            var form = new Form { Text = item.Name, Width = 1060, Height = 840 };
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36 };
+            var save = new Button { Text = "Save", Enabled = false };
+            var reload = new Button { Text = "Reload" };
+            var delete = new Button { Text = "Delete" };
+            buttons.Controls.AddRange(new Control[] { save, reload, delete });
+            var detail = manager.GenerateDetailUserControl();
+            form.Controls.Add(detail);
+            form.Controls.Add(buttons);
+            manager.ConfigurationChanged += (sender, e) => save.Enabled = true;
+            save.Click += (sender, e) => save.Enabled = !manager.ValidateAndSaveUserControl();
+            reload.Click += (sender, e) => { manager.ClearUserControl(); manager.FillUserControl(item); save.Enabled = false; };
+            delete.Click += (sender, e) => { manager.DeleteItem(item); form.Close(); };
+            manager.FillUserControl(item);
+            Application.Run(form);
+
+            manager.ReleaseUserControl();
+            manager.Close();
+            background.Close();
+            return 0;
+        }
+    }
+
+    /// <summary>Counts the async void operations started under it, so the host can wait for them.</summary>
+    internal class PendingOperations : SynchronizationContext
+    {
+        private int m_pending;
+
+        public override void OperationStarted() => Interlocked.Increment(ref m_pending);
+
+        public override void OperationCompleted() => Interlocked.Decrement(ref m_pending);
+
+        public void Wait()
+        {
+            while (Volatile.Read(ref m_pending) > 0)
+                Thread.Sleep(20);
         }
     }
 }
