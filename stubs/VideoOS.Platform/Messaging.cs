@@ -65,9 +65,9 @@ namespace VideoOS.Platform.Messaging
 
     public class MessageCommunication
     {
-        private readonly List<Tuple<MessageReceiver, CommunicationIdFilter>> m_filters = new List<Tuple<MessageReceiver, CommunicationIdFilter>>();
+        private readonly List<Tuple<MessageReceiver, MessageIdFilter>> m_filters = new List<Tuple<MessageReceiver, MessageIdFilter>>();
 
-        public object RegisterCommunicationFilter(MessageReceiver receiver, CommunicationIdFilter filter)
+        public object RegisterCommunicationFilter(MessageReceiver receiver, MessageIdFilter filter)
         {
             var token = Tuple.Create(receiver, filter);
             lock (m_filters) m_filters.Add(token);
@@ -76,13 +76,13 @@ namespace VideoOS.Platform.Messaging
 
         public void UnRegisterCommunicationFilter(object token)
         {
-            lock (m_filters) m_filters.Remove(token as Tuple<MessageReceiver, CommunicationIdFilter>);
+            lock (m_filters) m_filters.Remove(token as Tuple<MessageReceiver, MessageIdFilter>);
         }
 
         /// <summary>Hands the message to every receiver whose filter names its id.</summary>
         public void TransmitMessage(Message message, FQID destination, FQID source)
         {
-            List<Tuple<MessageReceiver, CommunicationIdFilter>> targets;
+            List<Tuple<MessageReceiver, MessageIdFilter>> targets;
             lock (m_filters) targets = m_filters.Where(f => f.Item2.MessageId == message.MessageId).ToList();
             foreach (var target in targets)
                 target.Item1(message, destination, source);

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 using VideoOS.Platform.Admin;
 using VideoOS.Platform.Background;
@@ -67,21 +68,18 @@ namespace VideoOS.Platform
             return server == null ? new List<Item>() : server.Descendants("camera").Select(Configuration.CameraItem).ToList();
         }
 
-        /// <summary>Calls back on the control's thread once the control has a handle, else at once.</summary>
+        /// <summary>Calls back later, through the calling (the control's) thread's context.</summary>
         public void GetChildrenAsync(Action<List<Item>, object> callback, System.Windows.Forms.Control control, object callerReference)
         {
             var children = GetChildren();
-            if (control != null && control.IsHandleCreated)
-                control.BeginInvoke(callback, children, callerReference);
-            else
-                callback(children, callerReference);
+            (SynchronizationContext.Current ?? new SynchronizationContext()).Post(state => callback(children, callerReference), null);
         }
     }
 
     public class EnvironmentManager
     {
         public static EnvironmentManager Instance { get; } = new EnvironmentManager();
-        private readonly List<Tuple<MessageReceiver, MessageIdFilter>> m_receivers = new List<Tuple<MessageReceiver, MessageIdFilter>>();
+        private readonly MessageCommunication m_messages = new MessageCommunication();
 
         public EnvironmentType EnvironmentType { get; set; } = EnvironmentType.SmartClient;
         public Item MasterSite { get; private set; }
@@ -100,17 +98,9 @@ namespace VideoOS.Platform
             Console.WriteLine($"{(error ? "ERROR" : "INFO")} [{source}] {message}");
         }
 
-        public object RegisterReceiver(MessageReceiver receiver, MessageIdFilter filter)
-        {
-            var token = Tuple.Create(receiver, filter);
-            lock (m_receivers) m_receivers.Add(token);
-            return token;
-        }
+        public object RegisterReceiver(MessageReceiver receiver, MessageIdFilter filter) => m_messages.RegisterCommunicationFilter(receiver, filter);
 
-        public void UnRegisterReceiver(object token)
-        {
-            lock (m_receivers) m_receivers.Remove(token as Tuple<MessageReceiver, MessageIdFilter>);
-        }
+        public void UnRegisterReceiver(object token) => m_messages.UnRegisterCommunicationFilter(token);
     }
 
     public class Configuration
