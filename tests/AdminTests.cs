@@ -93,6 +93,14 @@ namespace Tests
             Assert.Equal("Recorder 1", Tree(detail).Nodes.Cast<TreeNode>().Single().Text);
             Assert.Equal(new[] { "Gate camera", "Yard camera" }, Tree(detail).Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
 
+            // Expanding a server whose cameras are not loaded yet loads them.
+            var server = Tree(detail).Nodes[0];
+            server.Collapse();
+            server.Nodes.Clear();
+            server.Nodes.Add("...building");
+            server.Expand();
+            Assert.True(Support.WaitUntil(() => server.Nodes[0].Text == "Gate camera"));
+
             Click(detail, "Gate camera");
             Enable(detail).Checked = true;
             Assert.True(Support.WaitUntil(() => m_changes == 1));
