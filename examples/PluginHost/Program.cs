@@ -34,6 +34,9 @@ namespace PluginHost
             }
         }
 
+        /// <summary>The site's cameras, as the host lists them under their recording servers.</summary>
+        private static List<Item> Cameras() => Configuration.Instance.GetItemsByKind(Kind.Camera).SelectMany(s => s.GetChildren()).ToList();
+
         /// <summary>What the Smart Client does when the user searches with the WiseDetector plug-in.</summary>
         private static int Search(List<string> args)
         {
@@ -41,7 +44,7 @@ namespace PluginHost
             agent.Init();
             var definition = agent.CreateSearchDefinition(new SearchScope());
             var filter = agent.SearchFilterCategory.SearchFilters.First();
-            var cameras = Configuration.Instance.GetItemsByKind(Kind.Camera).SelectMany(s => s.GetChildren()).ToList();
+            var cameras = Cameras();
 
             var areaIndex = args.IndexOf("--area");
             if (areaIndex >= 0)
@@ -80,7 +83,7 @@ namespace PluginHost
             if (!changed.Wait(TimeSpan.FromSeconds(30)))
                 Console.WriteLine("no camera of the maker answered");
 
-            var camera = Configuration.Instance.GetItemsByKind(Kind.Camera).SelectMany(s => s.GetChildren()).First(c => c.Name == cameraName);
+            var camera = Cameras().First(c => c.Name == cameraName);
             var viewModel = new CameraBehaviorAddOnSidePanelWpfUserControlViewModel();
             viewModel.SetSpecialBehaviorList(camera);
             foreach (var group in viewModel.CategorizedSpecialBehaviors)
