@@ -84,9 +84,11 @@ namespace Tests
             var requests = new List<CgiRequest> { Request(Login("4321"), Login("wrong")), Request(Login("4321")) };
             var responses = m_service.GetCgiStringListBulk(requests, CancellationToken.None);
 
-            // The batch shares one client with the first message's login.
+            // Each message is sent with its own login.
             Assert.Equal(new[] { requests[0].Guid, requests[0].Guid, requests[1].Guid }, responses.Select(r => r.Guid));
-            Assert.All(responses, r => Assert.True(r.Success));
+            Assert.Equal(new[] { true, false, true }, responses.Select(r => r.Success));
+            Assert.Equal(CgiErrorType.Unauthorized, responses[1].ErrorStatus);
+            Assert.Empty(m_service.GetCgiStringListBulk(new List<CgiRequest> { Request() }, CancellationToken.None));
 
             Assert.Null(m_service.GetCgiStringListBulk(requests, new CancellationToken(true)));
             Assert.Null(m_service.GetCgiStringListBulk(new List<CgiRequest>(), CancellationToken.None));
@@ -117,6 +119,11 @@ namespace Tests
             Assert.True(response.CgiResponse.Success);
             Assert.Equal("https://camera.test/stw-cgi/system.cgi", message.CgiRequest.Url);
             Assert.Equal(2, handler.Urls.Count);
+
+            // A scheme in capitals is rewritten too, not retried again and again.
+            message.CgiRequest.Url = "HTTP://camera.test/stw-cgi/system.cgi";
+            Assert.True(new CgiProcessor().Process(new HttpClient(handler), message).CgiResponse.Success);
+            Assert.Equal("https://camera.test/stw-cgi/system.cgi", message.CgiRequest.Url);
         }
     }
 }

@@ -178,7 +178,7 @@ namespace AICameraCommon.Network {
 
         private void ChangeHttpToHttps(CgiRequestMessage cgiRequestMessage)
         {
-            int baseUrlIndex = cgiRequestMessage.CgiRequest.Url.IndexOf("http://");
+            int baseUrlIndex = cgiRequestMessage.CgiRequest.Url.IndexOf("http://", StringComparison.OrdinalIgnoreCase);
             if (baseUrlIndex == -1)
             {
                 return;

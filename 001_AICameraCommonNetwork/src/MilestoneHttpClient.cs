@@ -45,24 +45,24 @@ namespace AICameraCommon.Network {
         }
 
         /// <summary>
-        /// All messages share one client and one slot. The credentials come from the first message
-        /// only, so the list must not be empty. If any message has an unknown type, the whole batch
-        /// returns null.
+        /// All messages share one client and one slot; the client's credentials are set to each
+        /// message's own login before it is sent. If any message has an unknown type, the whole
+        /// batch returns null.
         /// </summary>
         public static List<ResponseMessage> SendMessageList(List<RequestMessage> messageList, int timeout)
         {
             var responseList = new List<ResponseMessage>(messageList.Count);
 
-            var id = messageList[0].AccountInfo.Id;
-            var pw = messageList[0].AccountInfo.Password;
+            var credential = new System.Net.NetworkCredential();
 
             try
             {
-                using (var httpClient = MilestoneNetworkClientManager.CreateTimeoutHttpClient(timeout,
-                                                new System.Net.NetworkCredential(id, pw)))
+                using (var httpClient = MilestoneNetworkClientManager.CreateTimeoutHttpClient(timeout, credential))
                 {
                     foreach (RequestMessage message in messageList)
                     {
+                        credential.UserName = message.AccountInfo.Id;
+                        credential.Password = message.AccountInfo.Password;
                         switch (message.MessageTypeVal)
                         {
                             case MessageType.Cgi:
