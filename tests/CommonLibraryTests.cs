@@ -94,6 +94,9 @@ namespace Tests
             cell.SetBoxForClient(3, 5, 3, 5);
             Assert.Equal(0x10000000u, cell.lstHitmap[5]);
             Assert.False(cell.IsHit(box));
+            var span = new ObjHitmap32x32();
+            span.SetBoxForClient(3, 5, 4, 6);
+            Assert.Equal(new uint[] { 0, 0x18000000, 0x18000000, 0 }, new[] { span.lstHitmap[4], span.lstHitmap[5], span.lstHitmap[6], span.lstHitmap[7] });
 
             var copy = new ObjHitmap32x32();
             copy.SetBase64(box.GetBase64());

@@ -83,7 +83,6 @@ namespace CommonLibrary
                 if (x >= left && x <= right)
                 {
                     wordWidth |= (startBit >> x);
-                    break;
                 }
             }
             for (int y = 0; y < 16; y++)
@@ -91,7 +90,6 @@ namespace CommonLibrary
                 if (y >= top && y <= bottom)
                 {
                     lstHitmap[y] |= wordWidth;
-                    break;
                 }
             }
         }
