@@ -83,11 +83,12 @@ namespace Tests
                 .Invoke(detail, new object[] { Tree(detail), new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0) });
         }
 
-        private string StoredDevices() => m_manager.GetItems().Single().Properties["PluginUseDevices"];
+        private string StoredDevices(Item item) => m_manager.GetItem(item.FQID).Properties["PluginUseDevices"];
 
         [Fact]
         public void Ticked_camera_is_asked_saved_and_shown_ticked_after_reload()
         {
+            var other = CreateItem("Other");
             var item = CreateItem("Behaviours");
             var detail = ShowDetail(item);
             Assert.Equal("Recorder 1", Tree(detail).Nodes.Cast<TreeNode>().Single().Text);
@@ -106,7 +107,8 @@ namespace Tests
             Assert.True(Support.WaitUntil(() => m_changes == 1));
             Assert.Equal(new[] { "HeaterOn", "HeaterOff" }, Behaviors(detail));
             Assert.True(m_manager.ValidateAndSaveUserControl());
-            Assert.Contains(Support.GateCamera, StoredDevices());
+            Assert.Contains(Support.GateCamera, StoredDevices(item));
+            Assert.False(m_manager.GetItem(other.FQID).Properties.ContainsKey("PluginUseDevices"));
 
             m_manager.ClearUserControl();
             Fill(detail, item);
@@ -117,7 +119,20 @@ namespace Tests
             Enable(detail).Checked = false;
             Assert.Equal(2, m_changes);
             m_manager.ValidateAndSaveUserControl();
-            Assert.DoesNotContain(Support.GateCamera, StoredDevices());
+            Assert.DoesNotContain(Support.GateCamera, StoredDevices(item));
+        }
+
+        [Fact]
+        public void Choosing_another_camera_while_one_is_asked_keeps_the_new_cameras_panel()
+        {
+            var detail = ShowDetail(CreateItem("Behaviours"));
+            Click(detail, "Gate camera");
+            Enable(detail).Checked = true;
+            Click(detail, "Yard camera");
+
+            Assert.True(Support.WaitUntil(() => m_changes == 1));
+            Assert.False(Enable(detail).Checked);
+            Assert.Empty(Behaviors(detail));
         }
 
         [Fact]
@@ -132,7 +147,7 @@ namespace Tests
             ShowDetail(item);
             Assert.Equal(1, m_changes);
             m_manager.ValidateAndSaveUserControl();
-            Assert.DoesNotContain(gone.DeviceId.ToString(), StoredDevices());
+            Assert.DoesNotContain(gone.DeviceId.ToString(), StoredDevices(item));
         }
 
         [Fact]

@@ -105,17 +105,15 @@ namespace CameraBehaviorAddOn.Admin
         /// <param name="item">Item to use for getting attribute values</param>
         public override void FillUserControl(Item item)
         {
-            // The whole plug-in keeps its settings on one stored item, so the first stored item is
-            // shown whatever item was passed in.
             var itemList = GetItems();
 
             var cnt = itemList.Count;
 
-            // Assumes at least one stored item exists; with an empty list this index throws.
-            CurrentItem = itemList[0];
+            // The item passed in is the one selected, so it is shown and later saved.
+            CurrentItem = item;
 
             if (_userControl != null)
-                _userControl.FillContent(itemList[0]);
+                _userControl.FillContent(item);
         }
 
         /// <summary>

@@ -66,6 +66,7 @@ namespace CameraBehaviorAddOn.Admin
         {
             this.checkBoxEnable.CheckedChanged -= CheckBoxEnable_CheckedChanged;
 
+            m_selectedItem = null;
             SetEnableSpecialBehaviorContents(false);
             this.checkBoxEnable.Checked = false;
             InitDataGridView();
@@ -148,15 +149,18 @@ namespace CameraBehaviorAddOn.Admin
                  */
                 var device = await SpecialBehaviorDeviceEx.GetSpecialBehaviorDeviceFrom(selectedItem);
                 // Controls come back on even when no device was returned, so the user can try
-                // again.
-                SetEnableSpecialBehaviorContents(true);
+                // again; a panel cleared or showing another camera meanwhile is left as it is.
+                bool stillShown = selectedItem == m_selectedItem;
+                if (stillShown)
+                    SetEnableSpecialBehaviorContents(true);
 
                 // Null means the camera gave no special behaviour, so nothing is added and the
                 // checkbox stays ticked.
                 if (device != null)
                 {
                     AddPluginUseDeviceRequest?.Invoke(device);
-                    InitDataGridView(device);
+                    if (stillShown)
+                        InitDataGridView(device);
                 }
             }
             else
