@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using CameraBehaviorAddOn;
 using CameraBehaviorAddOn.Client;
@@ -125,13 +126,49 @@ namespace Tests
             var repository = new CameraBehaviorRepository();
             NextChange(repository, repository.Init);
             Support.LoadCameraSite(m_port, extra: DockHardware);
-            var serverId = EnvironmentManager.Instance.MasterSite.ServerId;
 
-            var cameras = NextChange(repository, () => MessageCommunicationManager.Get(serverId).TransmitMessage(
-                new Message(MessageId.System.SystemConfigurationChangedIndication) { ExternalMessageSourceEndPoint = new FQID { ServerId = new ServerId { ServerType = "Administration" } } }, null, null));
+            var cameras = NextChange(repository, ChangeFromAdministration);
             repository.Close();
 
             Assert.Equal(new[] { "Gate camera", "Yard camera", "Dock camera" }, cameras.Values.Select(c => c.Device.Name));
+        }
+
+        /// <summary>One timer run, at once on this thread.</summary>
+        private static void Run(CameraBehaviorRepository repository) =>
+            typeof(CameraBehaviorRepository).GetMethod("OnTimer", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(repository, new object[] { null });
+
+        private static void ChangeFromAdministration() => MessageCommunicationManager.Get(EnvironmentManager.Instance.MasterSite.ServerId).TransmitMessage(
+            new Message(MessageId.System.SystemConfigurationChangedIndication) { ExternalMessageSourceEndPoint = new FQID { ServerId = new ServerId { ServerType = "Administration" } } }, null, null);
+
+        [Fact]
+        public void Repository_rereads_after_a_failed_read_drops_removed_cameras_and_never_changes_a_handed_out_list()
+        {
+            Support.LoadCameraSite(m_port);
+            var repository = new CameraBehaviorRepository();
+            NextChange(repository, repository.Init);
+
+            // A camera the configuration cannot read makes the whole read fail; the next run reads again.
+            Support.LoadSite(@"<recordingServer><hardware model=""ELMEBEX VELNELOR"" address=""http://127.0.0.1"" userName=""admin""><camera id=""pending""/></hardware></recordingServer>");
+            ChangeFromAdministration();
+            Run(repository);
+            Support.LoadCameraSite(m_port, extra: DockHardware);
+            Run(repository);
+            Assert.Equal(new[] { "Gate camera", "Yard camera", "Dock camera" }, repository.CameraBehaivorInfo.Values.Select(c => c.Device.Name));
+
+            // Every eighth idle run asks the dock camera again, into a new list.
+            var handedOut = repository.CameraBehaivorInfo;
+            var dock = handedOut.Values.Last();
+            for (int i = 0; i < 8; i++)
+                Run(repository);
+            Assert.Same(dock, handedOut.Values.Last());
+            Assert.NotSame(dock, repository.CameraBehaivorInfo.Values.Last());
+
+            // Dropping the only camera without behaviours still replaces the list.
+            Support.LoadCameraSite(m_port);
+            ChangeFromAdministration();
+            Run(repository);
+            repository.Close();
+            Assert.Equal(new[] { "Gate camera", "Yard camera" }, repository.CameraBehaivorInfo.Values.Select(c => c.Device.Name));
         }
 
         [Fact]

@@ -59,8 +59,8 @@ namespace CameraBehaviorAddOn
         private bool m_systemConfigureChanged = true;
 
         /// <summary>
-        /// The lock only guards reading the reference; callers get the live dictionary, which the
-        /// timer thread may still write into on a retry run.
+        /// The lock only guards reading the reference; the timer thread never writes into a
+        /// dictionary once it is handed out, but replaces it with a new one.
         /// </summary>
         public Dictionary<Guid, DeviceBehaviorInfo> CameraBehaivorInfo { get { lock (m_lock) { return m_cameraDict; } } }
 
@@ -135,10 +135,14 @@ namespace CameraBehaviorAddOn
             if (systemConfigureChanged)
             {
                 var currentSystemCameras = GetCameras();
-                // On a failed camera read the flag has already been cleared, so the full list is
-                // not re-read until the next configuration change.
+                // On a failed camera read the flag is set again, so the next run re-reads the
+                // full list.
                 if (currentSystemCameras == null)
                 {
+                    lock (m_lock)
+                    {
+                        m_systemConfigureChanged = true;
+                    }
                     m_timer.Change(timerPeriod, Timeout.Infinite);
                     return;
                 }
@@ -146,9 +150,9 @@ namespace CameraBehaviorAddOn
                 List<DeviceBehaviorInfo> behaviorNeedDeviceList;
                 bool bHaveCameraData = CompareCameraDicts(locCameraDict, currentSystemCameras, out completeDict, out behaviorNeedDeviceList);
 
-                // When every current camera already has its behavior list, the dictionary and
-                // event are left untouched, including cameras dropped from the system.
-                if (!bHaveCameraData)
+                // When every current camera already has its behavior list and none was dropped
+                // from the system, the dictionary and event are left untouched.
+                if (!bHaveCameraData || completeDict.Count != locCameraDict.Count)
                 {
                     if (behaviorNeedDeviceList.Count > 0)
                     {
@@ -194,10 +198,11 @@ namespace CameraBehaviorAddOn
                         var requestedList = RequestBehaviorList(behaviorNeedDeviceList.ToList());
                         if (requestedList.Count > 0)
                         {
+                            // Writes into a copy, as CameraBehaivorInfo has handed out the
+                            // dictionary itself.
+                            locCameraDict = new Dictionary<Guid, DeviceBehaviorInfo>(locCameraDict);
                             foreach (var data in requestedList)
                             {
-                                // Writes into the same dictionary that CameraBehaivorInfo hands
-                                // out, not into a copy.
                                 locCameraDict[data.DeviceId] = data;
                             }
 
@@ -222,7 +227,8 @@ namespace CameraBehaviorAddOn
 
         /// <summary>
         /// Returns true only when every current camera is already cached with a behavior list;
-        /// cameras not in the current list are dropped from completeDict.
+        /// completeDict holds every current camera, and cameras not in the current list are
+        /// dropped from it.
         /// </summary>
         private bool CompareCameraDicts(Dictionary<Guid, DeviceBehaviorInfo> locCameraDict, Dictionary<Guid, DeviceBehaviorInfo> currentSystemCameras, out Dictionary<Guid, DeviceBehaviorInfo> completeDict, out List<DeviceBehaviorInfo> behaviorNeedDeviceList)
         {
@@ -238,6 +244,8 @@ namespace CameraBehaviorAddOn
                 }
                 else
                 {
+                    // Kept without a behavior list, so a later retry run asks it again.
+                    completeDict[info.Key] = info.Value;
                     behaviorNeedDeviceList.Add(info.Value);
                     bExistsNeedRequest = true;
                 }
