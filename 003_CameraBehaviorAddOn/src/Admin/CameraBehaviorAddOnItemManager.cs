@@ -105,10 +105,6 @@ namespace CameraBehaviorAddOn.Admin
         /// <param name="item">Item to use for getting attribute values</param>
         public override void FillUserControl(Item item)
         {
-            var itemList = GetItems();
-
-            var cnt = itemList.Count;
-
             // The item passed in is the one selected, so it is shown and later saved.
             CurrentItem = item;
 
