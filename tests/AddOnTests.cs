@@ -153,22 +153,22 @@ namespace Tests
             Run(repository);
             Support.LoadCameraSite(m_port, extra: DockHardware);
             Run(repository);
-            Assert.Equal(new[] { "Gate camera", "Yard camera", "Dock camera" }, repository.CameraBehaivorInfo.Values.Select(c => c.Device.Name));
+            Assert.Equal(new[] { "Gate camera", "Yard camera", "Dock camera" }, repository.CameraBehaviorInfo.Values.Select(c => c.Device.Name));
 
             // Every eighth idle run asks the dock camera again, into a new list.
-            var handedOut = repository.CameraBehaivorInfo;
+            var handedOut = repository.CameraBehaviorInfo;
             var dock = handedOut.Values.Last();
             for (int i = 0; i < 8; i++)
                 Run(repository);
             Assert.Same(dock, handedOut.Values.Last());
-            Assert.NotSame(dock, repository.CameraBehaivorInfo.Values.Last());
+            Assert.NotSame(dock, repository.CameraBehaviorInfo.Values.Last());
 
             // Dropping the only camera without behaviours still replaces the list.
             Support.LoadCameraSite(m_port);
             ChangeFromAdministration();
             Run(repository);
             repository.Close();
-            Assert.Equal(new[] { "Gate camera", "Yard camera" }, repository.CameraBehaivorInfo.Values.Select(c => c.Device.Name));
+            Assert.Equal(new[] { "Gate camera", "Yard camera" }, repository.CameraBehaviorInfo.Values.Select(c => c.Device.Name));
         }
 
         [Fact]

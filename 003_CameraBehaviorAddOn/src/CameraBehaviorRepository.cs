@@ -62,7 +62,7 @@ namespace CameraBehaviorAddOn
         /// The lock only guards reading the reference; the timer thread never writes into a
         /// dictionary once it is handed out, but replaces it with a new one.
         /// </summary>
-        public Dictionary<Guid, DeviceBehaviorInfo> CameraBehaivorInfo { get { lock (m_lock) { return m_cameraDict; } } }
+        public Dictionary<Guid, DeviceBehaviorInfo> CameraBehaviorInfo { get { lock (m_lock) { return m_cameraDict; } } }
 
         /// <summary>
         /// Constructor
@@ -198,7 +198,7 @@ namespace CameraBehaviorAddOn
                         var requestedList = RequestBehaviorList(behaviorNeedDeviceList.ToList());
                         if (requestedList.Count > 0)
                         {
-                            // Writes into a copy, as CameraBehaivorInfo has handed out the
+                            // Writes into a copy, as CameraBehaviorInfo has handed out the
                             // dictionary itself.
                             locCameraDict = new Dictionary<Guid, DeviceBehaviorInfo>(locCameraDict);
                             foreach (var data in requestedList)

@@ -118,10 +118,10 @@ namespace CameraBehaviorAddOn.Admin
             // Rows are numbered from 1, for example three behaviours give 1, 2 and 3.
             int i = 1;
 
-            foreach (string behaivorName in availableBehaviorList)
+            foreach (string behaviorName in availableBehaviorList)
             {
                 // It is weird that Idx don't show in the DataGridview, so just give it.
-                this.dataGridViewAvailableBehavior.Rows.Add(new object[] { i++, behaivorName });
+                this.dataGridViewAvailableBehavior.Rows.Add(new object[] { i++, behaviorName });
             }
         }
 

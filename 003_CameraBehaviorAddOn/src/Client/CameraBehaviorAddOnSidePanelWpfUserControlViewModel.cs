@@ -24,7 +24,7 @@ namespace CameraBehaviorAddOn.Client
         public event PropertyChangedEventHandler PropertyChanged;
 
         readonly CameraBehaviorRepository m_cameraBehaviorRepository = CameraBehaviorRepoService.GetInstance();
-        private Dictionary<System.Guid, DeviceBehaviorInfo> m_behaivorCache;
+        private Dictionary<System.Guid, DeviceBehaviorInfo> m_behaviorCache;
 
         private Dispatcher m_dispatcher;
 
@@ -74,15 +74,15 @@ namespace CameraBehaviorAddOn.Client
         {
             // The repository dictionary is taken once; later updates arrive through
             // ManagedDeviceChanged.
-            if (m_behaivorCache == null)
+            if (m_behaviorCache == null)
             {
-                m_behaivorCache = m_cameraBehaviorRepository.CameraBehaivorInfo;
+                m_behaviorCache = m_cameraBehaviorRepository.CameraBehaviorInfo;
             }
 
             // Cameras with no behavior info leave the panel empty.
-            if (!m_behaivorCache.ContainsKey(item.FQID.ObjectId)) return;
+            if (!m_behaviorCache.ContainsKey(item.FQID.ObjectId)) return;
 
-            var list = SpecialBehaviorEx.CreateList(m_behaivorCache[item.FQID.ObjectId]);
+            var list = SpecialBehaviorEx.CreateList(m_behaviorCache[item.FQID.ObjectId]);
 
             var pool = new List<SpecialBehavior>(list);
             var boundList = new List<SpecialBehavior>(list.Count);
@@ -115,7 +115,7 @@ namespace CameraBehaviorAddOn.Client
         {
             // The cache swap is marshalled to the UI thread so it cannot race with
             // SetSpecialBehaviorList.
-            m_dispatcher.BeginInvoke(new System.Action(() => { m_behaivorCache = info; }));
+            m_dispatcher.BeginInvoke(new System.Action(() => { m_behaviorCache = info; }));
         }
     }
 }

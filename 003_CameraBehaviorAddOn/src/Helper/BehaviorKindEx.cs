@@ -15,7 +15,7 @@ namespace CameraBehaviorAddOn.Helper
         /// Plain dictionaries with no lock; calls are assumed to come from one thread.
         /// </summary>
         private static Dictionary<BehaviorKind, string> m_multiLangCache = new Dictionary<Models.BehaviorKind, string>(16);
-        private static Dictionary<BehaviorKind, string> m_multiLangWithouOnOffCache = new Dictionary<Models.BehaviorKind, string>(16);
+        private static Dictionary<BehaviorKind, string> m_multiLangWithoutOnOffCache = new Dictionary<Models.BehaviorKind, string>(16);
 
         public static string GetMultiLangText(this BehaviorKind kind)
         {
@@ -75,9 +75,9 @@ namespace CameraBehaviorAddOn.Helper
         {
             // Unlike GetMultiLangText, this caches the raw translation without checking it was
             // found.
-            if (m_multiLangWithouOnOffCache.ContainsKey(kind))
+            if (m_multiLangWithoutOnOffCache.ContainsKey(kind))
             {
-                return m_multiLangWithouOnOffCache[kind];
+                return m_multiLangWithoutOnOffCache[kind];
             }
 
             string transTextKey = string.Empty;
@@ -100,7 +100,7 @@ namespace CameraBehaviorAddOn.Helper
 
             string transText = CommonLibrary.Language.GetInstance().GetText(transTextKey);
 
-            m_multiLangWithouOnOffCache[kind] = transText;
+            m_multiLangWithoutOnOffCache[kind] = transText;
 
             return transText;
         }
