@@ -52,7 +52,7 @@ namespace CameraBehaviorAddOn
         /// <summary>
         /// Stores the information needed to handle the system configure event
         /// </summary>
-        private Object m_systemConfigChanged;
+        private Object m_systemConfigChangedFilter;
         /// <summary>
         /// whether process entries im m_cameraDict
         /// </summary>
@@ -86,7 +86,7 @@ namespace CameraBehaviorAddOn
 
             // Only the configuration-changed indication is filtered in, so
             // PluginConfigurationChangedAfter sees no other message kinds.
-            m_systemConfigChanged = m_messageCommunication.RegisterCommunicationFilter(
+            m_systemConfigChangedFilter = m_messageCommunication.RegisterCommunicationFilter(
                 new MessageReceiver(PluginConfigurationChangedAfter),
                 new CommunicationIdFilter(MessageId.System.SystemConfigurationChangedIndication)
                 );
@@ -103,7 +103,7 @@ namespace CameraBehaviorAddOn
                 m_timer = null;
             }
             // Clean up by unregistering messages
-            m_messageCommunication.UnRegisterCommunicationFilter(m_systemConfigChanged);
+            m_messageCommunication.UnRegisterCommunicationFilter(m_systemConfigChangedFilter);
 
             MessageCommunicationManager.Stop(EnvironmentManager.Instance.MasterSite.ServerId);
         }

@@ -187,11 +187,11 @@ namespace AISearchWiseDetector.SearchAgent
         {
             var result = new System.Collections.ObjectModel.Collection<VideoOS.Platform.Search.Results.ResultProperty>();
             
-            var beginTimeProperty = new VideoOS.Platform.Search.Results.ResultProperty(CommonLibrary.Language.GetInstance().GetText("IDS_CMS_TYPE2"), ObjectType);
-            result.Add(beginTimeProperty);
+            var objectTypeProperty = new VideoOS.Platform.Search.Results.ResultProperty(CommonLibrary.Language.GetInstance().GetText("IDS_CMS_TYPE2"), ObjectType);
+            result.Add(objectTypeProperty);
             
-            var endTimeProperty = new VideoOS.Platform.Search.Results.ResultProperty("Likelihood", Likelihood);
-            result.Add(endTimeProperty);
+            var likelihoodProperty = new VideoOS.Platform.Search.Results.ResultProperty("Likelihood", Likelihood);
+            result.Add(likelihoodProperty);
 
             return System.Threading.Tasks.Task.FromResult<System.Collections.Generic.ICollection<VideoOS.Platform.Search.Results.ResultProperty>>(result);
         }

@@ -38,10 +38,10 @@ namespace AISearchWiseDetector.SearchAgent
             // filter.
             if (!_initialized)
             {
-                System.Drawing.Icon filterCategory = Properties.Resource1.icon_userdefined;
+                System.Drawing.Icon filterCategoryIcon = Properties.Resource1.icon_userdefined;
                 // The shared area filter is the only filter in this category, so it must exist
                 // before Init runs.
-                SearchFilterCategory = new VideoOS.Platform.Search.FilterCategories.OtherSearchFilterCategory(CommonLibrary.Language.GetInstance().GetText("IDS_CMS_USER_DEFINED"), filterCategory, new SearchFilter[] { WDSearchDefinition.WDAreaFilter });
+                SearchFilterCategory = new VideoOS.Platform.Search.FilterCategories.OtherSearchFilterCategory(CommonLibrary.Language.GetInstance().GetText("IDS_CMS_USER_DEFINED"), filterCategoryIcon, new SearchFilter[] { WDSearchDefinition.WDAreaFilter });
                 _initialized = true;
             }
         }

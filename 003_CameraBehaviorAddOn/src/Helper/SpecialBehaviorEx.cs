@@ -364,22 +364,22 @@ namespace CameraBehaviorAddOn.Helper
             string newStr = string.Empty;
             // Checking "ON" first means "OFF" is never reached for names that also contain "ON"
             // earlier.
-            int isOnFindIdx = specialBehavior.Name.ToUpper().IndexOf("ON");
-            if (isOnFindIdx == -1)
+            int onFindIdx = specialBehavior.Name.ToUpper().IndexOf("ON");
+            if (onFindIdx == -1)
             {
-                int isOffFindIdx = specialBehavior.Name.ToUpper().IndexOf("OFF");
-                if (isOffFindIdx == -1)
+                int offFindIdx = specialBehavior.Name.ToUpper().IndexOf("OFF");
+                if (offFindIdx == -1)
                 {
                     newStr = specialBehavior.Name;
                 }
                 else
                 {
-                    newStr = specialBehavior.Name.Substring(0, isOffFindIdx);
+                    newStr = specialBehavior.Name.Substring(0, offFindIdx);
                 }
             }
             else
             {
-                newStr = specialBehavior.Name.Substring(0, isOnFindIdx);
+                newStr = specialBehavior.Name.Substring(0, onFindIdx);
             }
             return newStr;
         }
