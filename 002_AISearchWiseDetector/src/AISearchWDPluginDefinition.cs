@@ -16,8 +16,8 @@ namespace AISearchWiseDetector
         /// the plug-in by it.
         /// </summary>
         public override Guid Id => new Guid("c11d49e2-a8d2-412d-af6e-325959832266");
-        public override string Name => "Elmebex, Elmebex AI Search Plug-in User defined";
-        public override string Manufacturer => "Elmebex Velnelor";
+        public override string Name => AssemblyInfo.ProductNameShort;
+        public override string Manufacturer => AssemblyInfo.CompanyName;
         public override string VersionString => "1.01.00_221216";
         public override Image Icon
         {

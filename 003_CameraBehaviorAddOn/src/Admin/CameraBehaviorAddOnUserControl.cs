@@ -180,7 +180,7 @@ namespace CameraBehaviorAddOn.Admin
             // stored value stays.
             if (SpecialBehaviorDeviceEx.TryGetPluginUseDevicePropXmlString(m_pluginUseDevices.Values.ToList(), out string xmlPropStr))
             {
-                item.Properties["PluginUseDevices"] = xmlPropStr;
+                item.Properties[CameraBehaviorAddOnDefinition.PluginUseDevicesPropKey] = xmlPropStr;
             }
         }
 
@@ -347,7 +347,7 @@ namespace CameraBehaviorAddOn.Admin
                         else if (child.FQID.Kind == Kind.Camera)
                         {
                             // Only add the ELMEBEX camera
-                            if (child.Properties.ContainsKey("ProductID") && child.Properties["ProductID"].ToUpper() == "ELMEBEX")
+                            if (child.Properties.ContainsKey("ProductID") && child.Properties["ProductID"].ToUpper() == CameraBehaviorAddOnDefinition.ElmebexProductID)
                             {
                                 // Keep the ELMEBEX camera
                             }
