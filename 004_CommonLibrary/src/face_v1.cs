@@ -47,23 +47,23 @@ namespace CommonLibrary
 			val = ((ulong)1 << Version_bitposition); //우선 1로 채워두자.
 			customTag |= (Int64)val;
 			//Likelihood       12bit
-			val = ((ulong)Likelihood << Likelihood_bitposition);
+			val = (Likelihood << Likelihood_bitposition);
 			customTag |= (Int64)val;
 			//Gender          4bit
-			val = ((ulong)Gender << Gender_bitposition);
+			val = (Gender << Gender_bitposition);
 			customTag |= (Int64)val;
 			//Age           4bit
-			val = ((ulong)Age << Age_bitposition);
+			val = (Age << Age_bitposition);
 			customTag |= (Int64)val;
 
 			//Hat             2bit
-			val = ((ulong)Hat << Hat_bitposition);
+			val = (Hat << Hat_bitposition);
 			customTag |= (Int64)val;
 			//Glass           2bit
-			val = ((ulong)Glass << Glass_bitposition);
+			val = (Glass << Glass_bitposition);
 			customTag |= (Int64)val;
 			//Mask        2bit
-			val = ((ulong)Mask << Mask_bitposition);
+			val = (Mask << Mask_bitposition);
 			customTag |= (Int64)val;
 
 			return (ulong)customTag;

@@ -25,7 +25,7 @@ namespace CommonLibrary
 			val = ((ulong)1 << Version_bitposition); //우선 1로 채워두자.
 			customTag |= (Int64)val;
 			//Likelihood       12bit
-			val = ((ulong)Likelihood << Likelihood_bitposition);
+			val = (Likelihood << Likelihood_bitposition);
 			customTag |= (Int64)val;
 
 			return (ulong)customTag;

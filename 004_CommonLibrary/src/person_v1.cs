@@ -100,34 +100,34 @@ namespace CommonLibrary
 			val = ((ulong)1 << Version_bitposition); //우선 1로 채워두자.
 			customTag |= (Int64)val;
 			//Likelihood       12bit
-			val = ((ulong)Likelihood << Likelihood_bitposition);
+			val = (Likelihood << Likelihood_bitposition);
 			customTag |= (Int64)val;
 			//Gender          4bit
-			val = ((ulong)Gender << Gender_bitposition);
+			val = (Gender << Gender_bitposition);
 			customTag |= (Int64)val;
 			//UpColor1        4bit
-			val = ((ulong)UpColor1 << UpColor1_bitposition);
+			val = (UpColor1 << UpColor1_bitposition);
 			customTag |= (Int64)val;
 			//UpColor2        4bit
-			val = ((ulong)UpColor2 << UpColor2_bitposition);
+			val = (UpColor2 << UpColor2_bitposition);
 			customTag |= (Int64)val;
 			//LowColor1       4bit
-			val = ((ulong)LowColor1 << LowColor1_bitposition);
+			val = (LowColor1 << LowColor1_bitposition);
 			customTag |= (Int64)val;
 			//LowColor2       4bit
-			val = ((ulong)LowColor2 << LowColor2_bitposition);
+			val = (LowColor2 << LowColor2_bitposition);
 			customTag |= (Int64)val;
 			//UpLen           2bit
-			val = ((ulong)UpLen << UpLen_bitposition);
+			val = (UpLen << UpLen_bitposition);
 			customTag |= (Int64)val;
 			//LowLen          2bit
-			val = ((ulong)LowLen << LowLen_bitposition);
+			val = (LowLen << LowLen_bitposition);
 			customTag |= (Int64)val;
 			//Hat             2bit
-			val = ((ulong)Hat << Hat_bitposition);
+			val = (Hat << Hat_bitposition);
 			customTag |= (Int64)val;
 			//Bag             2bit
-			val = ((ulong)Bag << Bag_bitposition);
+			val = (Bag << Bag_bitposition);
 			customTag |= (Int64)val;
 
 			// The Int64 round trip keeps the bit pattern, so a tag with bit 63 set still comes

@@ -35,16 +35,16 @@ namespace CommonLibrary
 			val = ((ulong)1 << Version_bitposition); //우선 1로 채워두자.
 			customTag |= (Int64)val;
 			//Likelihood       12bit
-			val = ((ulong)Likelihood << Likelihood_bitposition);
+			val = (Likelihood << Likelihood_bitposition);
 			customTag |= (Int64)val;
 			//Type          4bit
-			val = ((ulong)Type << Type_bitposition);
+			val = (Type << Type_bitposition);
 			customTag |= (Int64)val;
 			//Color1        4bit
-			val = ((ulong)Color1 << Color1_bitposition);
+			val = (Color1 << Color1_bitposition);
 			customTag |= (Int64)val;
 			//Color2        4bit
-			val = ((ulong)Color2 << Color2_bitposition);
+			val = (Color2 << Color2_bitposition);
 			customTag |= (Int64)val;
 
 			return (ulong)customTag;
