@@ -39,11 +39,11 @@ namespace AICameraCommon.Network {
 
                         var cgiRequest = collection.Take();
 
-                        Task.Run((() =>
+                        Task.Run(() =>
                         {
                             var cgiResponse = GetCgiString(cgiRequest, ct, timeout);
                             onCgiResponse(cgiResponse, ct);
-                        }));
+                        });
                     }
                 }
             });

@@ -18,8 +18,6 @@ namespace AICameraCommon.Network {
         /// </summary>
         public CgiResponseMessage Process(HttpClient httpClient, CgiRequestMessage cgiRequestMessage)
         {
-            CgiResponseMessage cgiResponseMessage = null;
-
             try
             {
                 // The client's default headers are shared by every request it sends, so the Accept
@@ -56,14 +54,12 @@ namespace AICameraCommon.Network {
             }
             catch (AggregateException aggEx)
             {
-                cgiResponseMessage = Process(aggEx, cgiRequestMessage);
+                return Process(aggEx, cgiRequestMessage);
             }
             catch (Exception exception)
             {
-                cgiResponseMessage = Process(exception, cgiRequestMessage);
+                return Process(exception, cgiRequestMessage);
             }
-
-            return cgiResponseMessage;
         }
 
         /// <summary>
@@ -184,10 +180,7 @@ namespace AICameraCommon.Network {
                 return;
             }
 
-            var newAddress = cgiRequestMessage.CgiRequest.Url.Substring(baseUrlIndex + "http://".Length);
-            newAddress = "https://" + newAddress;
-
-            cgiRequestMessage.CgiRequest.Url = newAddress;
+            cgiRequestMessage.CgiRequest.Url = "https://" + cgiRequestMessage.CgiRequest.Url.Substring(baseUrlIndex + "http://".Length);
         }
     }
 }

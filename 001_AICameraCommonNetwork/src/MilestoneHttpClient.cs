@@ -66,10 +66,7 @@ namespace AICameraCommon.Network {
                         switch (message.MessageTypeVal)
                         {
                             case MessageType.Cgi:
-                                {
-                                    var cgiRes = ((CgiProcessor)message.MessageProcessor).Process(httpClient, (CgiRequestMessage)message);
-                                    responseList.Add(cgiRes);
-                                }
+                                responseList.Add(((CgiProcessor)message.MessageProcessor).Process(httpClient, (CgiRequestMessage)message));
                                 break;
                             default:
                                 return null;

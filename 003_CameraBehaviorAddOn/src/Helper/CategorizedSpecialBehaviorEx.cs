@@ -51,8 +51,6 @@ namespace CameraBehaviorAddOn.Helper
         /// </summary>
         public static CategorizedSpecialBehavior CreateNew(SpecialBehavior neighbor, SpecialBehavior specialBehavior)
         {
-            // newStr is computed but the title comes from the behavior kind text instead.
-            var newStr = SpecialBehaviorEx.RemoveOnOffStr(specialBehavior);
             if (neighbor == null)
             {
                 return new CategorizedSpecialBehavior()
